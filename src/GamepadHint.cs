@@ -33,6 +33,7 @@ public class GamepadHint : MonoBehaviour
 	{
 		CGame.Instance.GamepadCanvas = this;
 		group = GetComponent<CanvasGroup>();
+		Refresh();
 		if(PlatformChecker.PlatformType != PlatformTypes.GooglePlay)
 		{
 			gameObject.SetActive(false);

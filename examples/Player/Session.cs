@@ -1,0 +1,201 @@
+/*
+ * The host's part of a run: starts the game from level 0 as Unity would, runs frames at 60 per
+ * second, turns one command line into input for the game (or the level scripts' calls), and
+ * describes what the screen shows: the menu screen, the HUD and each open popup, top last, with
+ * their active labels and buttons.
+ */
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using Prime31;
+using UnityEngine;
+using ZalderexMoreGames;
+
+public class Session
+{
+    public const float FrameTime = 1f / 60f;
+
+    /// <summary>Frames run after every command, so that the next frame's Start and level loads show.</summary>
+    const int SettleFrames = 6;
+
+    int logShown;
+
+    public bool Ended { get; private set; }
+
+    /// <summary>`before` runs on the empty engine, before level 0 loads (tests set saved progress there).</summary>
+    public Session(string prefsPath, PlatformTypes platform, Action before = null)
+    {
+        Host.Reset();
+        PlayerPrefs.Path = prefsPath;
+        PlatformChecker.PlatformType = platform;
+        // A new run of the app talks to a new store connection.
+        Billing.Store.Instance = new Billing.Store();
+        if (before != null)
+            before();
+        Host.SceneBuilder = Scenes.Build;
+        Host.Boot(0);
+        Run(SettleFrames);
+    }
+
+    public void Run(int frames)
+    {
+        for (int i = 0; i < frames && !Ended; i++)
+        {
+            Host.Frame(FrameTime);
+            if (Application.QuitRequested)
+                End();
+        }
+    }
+
+    void End()
+    {
+        Host.Send("OnApplicationQuit");
+        PlayerPrefs.Save();
+        Ended = true;
+    }
+
+    /// <summary>Runs one command and returns the log since the last command and the screen.</summary>
+    public string Execute(string line)
+    {
+        string answer = Command(line.Trim());
+        if (answer == null)
+            Run(SettleFrames);
+
+        StringBuilder text = new StringBuilder();
+        for (; logShown < Host.Log.Count; logShown++)
+            text.AppendLine("  log: " + Host.Log[logShown]);
+        if (answer != null)
+            text.AppendLine(answer);
+        text.Append(Ended ? "(the game has quit)\n" : Describe());
+        return text.ToString();
+    }
+
+    public string Describe()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (Component layer in Layers())
+        {
+            text.AppendLine("[" + layer.GetType().Name + "]");
+            foreach (SpriteText label in layer.GetComponentsInChildren<SpriteText>())
+                if (!string.IsNullOrEmpty(label.Text))
+                    text.AppendLine("  " + label.name + ": " + label.Text.Replace("\n", " / "));
+            foreach (UnityEngine.UI.Text label in layer.GetComponentsInChildren<UnityEngine.UI.Text>())
+                text.AppendLine("  " + label.name + ": " + label.text);
+            List<string> buttons = new List<string>();
+            foreach (UIButton button in layer.GetComponentsInChildren<UIButton>())
+                buttons.Add(button.name
+                    + (button.controlState == UIButton.CONTROL_STATE.DISABLED ? " (DISABLED)" : "")
+                    + (button.transform.FindChild("ControllerGUI(Clone)") != null ? " (focus)" : ""));
+            if (buttons.Count > 0)
+                text.AppendLine("  buttons: " + string.Join(", ", buttons));
+        }
+        return text.ToString();
+    }
+
+    /// <summary>What is shown, back to front: the menu screen or the HUD, the gamepad hint, then the popups by z.</summary>
+    IEnumerable<Component> Layers()
+    {
+        List<Component> layers = new List<Component>();
+        if (CGame.menuLayer != null)
+            layers.AddRange(Shown(CGame.menuLayer.transform));
+        if (CGame.gameManager != null && CGame.gameManager.hud.gameObject.activeInHierarchy)
+            layers.Add(CGame.gameManager.hud);
+        if (CGame.Instance != null && CGame.Instance.GamepadCanvas != null && CGame.Instance.GamepadCanvas.canvas.gameObject.activeInHierarchy)
+            layers.Add(CGame.Instance.GamepadCanvas);
+        if (CGame.popupLayer != null)
+            layers.AddRange(Shown(CGame.popupLayer.transform).OrderByDescending(popup => popup.transform.localPosition.z));
+        return layers;
+    }
+
+    static IEnumerable<Component> Shown(Transform parent)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            Component layer = (Component)child.GetComponent<GUILayer>() ?? child.GetComponent<TutorialGUI>();
+            if (layer != null && child.gameObject.activeInHierarchy)
+                yield return layer;
+        }
+    }
+
+    /// <summary>Returns null when the command ran, or a one-line answer when it could not.</summary>
+    string Command(string line)
+    {
+        string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return "";
+        string arg = words.Length > 1 ? words[1].Trim() : "";
+        GameManager mission = CGame.gameManager;
+
+        switch (words[0])
+        {
+            case "tap":
+                UIButton button = Layers().Reverse().SelectMany(layer => layer.GetComponentsInChildren<UIButton>()).FirstOrDefault(b => b.name == arg);
+                if (button == null)
+                    return "no button '" + arg + "' on screen";
+                return button.Tap() ? null : arg + " is disabled";
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(arg, out key))
+                    return "unknown key '" + arg + "'";
+                Input.SetKey(key, true);
+                Run(1);
+                Input.SetKey(key, false);
+                return null;
+            case "pad":
+                if (arg == "none")
+                    Input.SetJoystickNames();
+                else
+                    Input.SetJoystickNames(arg);
+                return null;
+            case "axis":
+                string[] axis = arg.Split(' ');
+                float value;
+                if (axis.Length != 2 || !float.TryParse(axis[1], NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                    return "usage: axis NAME VALUE";
+                Input.SetAxis(axis[0], value);
+                return null;
+            case "wait":
+                float seconds;
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    return "usage: wait SECONDS";
+                Run(Mathf.Max(1, (int)Math.Round(seconds / FrameTime)));
+                return null;
+            case "alert":
+                if (arg == "cancel")
+                    EtceteraAndroidManager.RaiseAlertCancelled();
+                else
+                    EtceteraAndroidManager.RaiseAlertButtonClicked(arg);
+                return null;
+            case "panel":
+                if (arg != "hide")
+                    return "usage: panel hide";
+                MoreGamesPanelController.Instance.Hide();
+                return null;
+            case "tag":
+            case "complete":
+            case "fail":
+                if (mission == null)
+                    return "no mission is running";
+                if (words[0] == "tag")
+                    mission.DogTagFound();
+                else if (words[0] == "complete")
+                    mission.MissionCompleted();
+                else
+                {
+                    GameManager.eDeathType death;
+                    if (!Enum.TryParse(arg, out death))
+                        return "death types: " + string.Join(", ", Enum.GetNames(typeof(GameManager.eDeathType)));
+                    mission.MissionFailed(death);
+                }
+                return null;
+            case "quit":
+                End();
+                return "";
+            default:
+                return "commands: tap NAME, key KEYCODE, pad NAME|none, axis NAME VALUE, wait SECONDS, alert BUTTON|cancel, panel hide, tag, complete, fail DEATHTYPE, quit";
+        }
+    }
+}
