@@ -3,7 +3,7 @@
  * move currentState on and read the held inputs. goBackToMenu tells whether the tutorial was
  * chosen from the main menu (true) or is a first-time player's start (false, who then goes on to
  * the mission selection). LerpTimescale eases the time scale in real time, so it also works while
- * the game is nearly frozen.
+ * the game is nearly frozen, and gives up when a pause stops time.
  */
 using System.Collections;
 using UnityEngine;
@@ -47,6 +47,9 @@ public class Tutorial : MonoBehaviour
             t += Time.unscaledDeltaTime;
             Time.timeScale = Mathf.Lerp(from, target, t / seconds);
             yield return null;
+            // A pause has stopped time meanwhile (the pause popup's Update runs first): it stays stopped.
+            if (Time.timeScale == 0f)
+                yield break;
         }
         Time.timeScale = target;
     }
