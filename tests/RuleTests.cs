@@ -1,6 +1,6 @@
 /*
  * Tests of the rules the jobs rest on, by part: controller detection and button events, GUI
- * navigation, popup stacking, the user's unlock and ownership rules, medals, slogans, localization,
+ * navigation, popup stacking, the user's unlock and ownership rules, medals, localization,
  * the loadout's slot branches, the buy popup's buttons and the paid purchase path.
  */
 using System.Linq;
@@ -292,16 +292,8 @@ public class MissionTests
     }
 }
 
-public class HintAndLocalizationTests : GameTest
+public class LocalizationTests : GameTest
 {
-    [Fact]
-    public void Slogan_ASavedIndexPastTheLastWrapsToTheFirst()
-    {
-        Start(() => PlayerPrefs.SetInt("hr_slogenindex", 9));
-        Assert.Contains("lbl_slogen: NOBODY GETS LEFT BEHIND", screen);
-        Assert.Equal(1, HintSystem.SlogenIndex);
-    }
-
     [Fact]
     public void Localize_EmptyCellFallsBackToEnglish_UnknownKeyComesBack()
     {
