@@ -1,7 +1,7 @@
 /*
  * The mission selection screen. Init lays out one item per mission, 1 to 25, five a row, and
- * selects the newest unlocked one; the chosen mission's name, description, best time and medal
- * show beside them. Play loads the chosen mission's level, back returns to the main menu, and the
+ * selects the newest unlocked one; the chosen mission's name, description and best time show
+ * beside them. Play loads the chosen mission's level, back returns to the main menu, and the
  * buy button, shown while the user has bought nothing, starts the Huey purchase.
  */
 using System.Collections.Generic;
@@ -21,10 +21,6 @@ public class SelectMissionGUI : GUIMenu
     public SpriteText lbl_mission_name;
     public SpriteText lbl_mission_desc;
     public SpriteText lbl_besttime;
-
-    public PackedSprite ps_medal_gold;
-    public PackedSprite ps_medal_silver;
-    public PackedSprite ps_medal_bronze;
 
     public Transform t_missions;
     public SelectMissionItemGUI p_SelectMissionItemGUI;
@@ -102,7 +98,7 @@ public class SelectMissionGUI : GUIMenu
     }
 
     /// <summary>
-    /// Shows the chosen mission; the medal is the one its best time earned, none without a time.
+    /// Shows the chosen mission with its best time, if it has one.
     /// </summary>
     public void SetSelectedMissionItemGUI(SelectMissionItemGUI item)
     {
@@ -114,11 +110,6 @@ public class SelectMissionGUI : GUIMenu
 
         float bestTime = User.GetBestTime(mission.Level);
         lbl_besttime.SetText(bestTime == float.MaxValue ? string.Empty : Localization.Localize("MISSIONCOMPLETE_besttime") + " " + Util.TimeToStr(bestTime));
-
-        Mission.eMedal medal = mission.GetMedalType(bestTime);
-        ps_medal_gold.gameObject.SetActive(medal == Mission.eMedal.gold);
-        ps_medal_silver.gameObject.SetActive(medal == Mission.eMedal.silver);
-        ps_medal_bronze.gameObject.SetActive(medal == Mission.eMedal.bronze);
     }
 
     public void RefreshBuyButton()

@@ -47,9 +47,6 @@ public class SelectMissionItemGUI : MonoBehaviour
 
     void OnMission()
     {
-        if (!User.IsMissionUnlocked(_mission.Level))
-            return;
-
         SoundManager.Instance.PlayGUITap();
         CGame.menuLayer.SelectMissionGUI_SetSelectedMission(this);
     }
