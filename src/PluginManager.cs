@@ -66,6 +66,9 @@ public class PluginManager : MonoBehaviour {
         }
 
         private void Succeeded(string productId) {
+            // A product the game does not know is no purchase.
+            if (Array.IndexOf(productIds, productId) < 0)
+                return;
             eIAP product = ToProduct(productId);
             switch (product) {
                 case eIAP.Huey:

@@ -27,9 +27,21 @@ public static class User
 	public static bool hasVideo_Rocket;
 	public static bool IsJustLevelUp;
 	public static bool ControlHintShowed;
-	public static bool GetCongratPopup;
+	private static bool getCongratPopup;
 	public static bool UsesSocial;
 	public static bool firstStartHint;
+
+	/// <summary>Written to PlayerPrefs as soon as it is set, so the congratulations popup shows once.</summary>
+	public static bool GetCongratPopup
+	{
+		get { return getCongratPopup; }
+		set
+		{
+			getCongratPopup = value;
+			SetBool("user_GetCongratPopup", value);
+			PlayerPrefs.Save();
+		}
+	}
 
 	public static void Load()
 	{
@@ -49,7 +61,7 @@ public static class User
 		hasVideo_Rocket = GetBool("user_hasVideo_Rocket", false);
 		IsJustLevelUp = GetBool("user_IsJustLevelUp", false);
 		ControlHintShowed = GetBool("user_ControlHintShowed", false);
-		GetCongratPopup = GetBool("user_GetCongratPopup", false);
+		getCongratPopup = GetBool("user_GetCongratPopup", false);
 		UsesSocial = GetBool("user_UsesSocial", false);
 		firstStartHint = GetBool("user_firstStartHint", false);
 	}

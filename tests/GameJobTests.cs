@@ -31,20 +31,30 @@ public class GameJobTests : GameTest
     [Fact]
     public void Job13_Congratulations_AfterTheLastMissionOnceWithEndMusicUntilOk()
     {
-        Loadout(25);
-        Do("tap btn_play", "complete");
-        Assert.Contains("FMOD start event:/Music/end", Do("tap btn_menu"));
-        Assert.Contains("lbl_title: CONGRATULATIONS", screen);
-        Assert.DoesNotContain("[MissionCompletedGUI]", screen);
-        Do("tap btn_ok");
-        Assert.Contains("FMOD stop event:/Music/end", screen);
-        Assert.Contains("[MainMenuGUI]", screen);
+        string prefs = Path.GetTempFileName();
+        File.Delete(prefs);
+        try
+        {
+            Start(() => { PlayerPrefs.Path = prefs; TutorialPlayed(); User.firstStartHint = true; User.ActLevel = 25; });
+            Do("tap btn_start", "tap btn_play", "tap btn_play", "complete");
+            Assert.Contains("FMOD start event:/Music/end", Do("tap btn_menu"));
+            Assert.Contains("lbl_title: CONGRATULATIONS", screen);
+            Assert.DoesNotContain("[MissionCompletedGUI]", screen);
+            Do("tap btn_ok");
+            Assert.Contains("FMOD stop event:/Music/end", screen);
+            Assert.Contains("[MainMenuGUI]", screen);
 
-        // The second time the button's own action runs at once.
-        Do("tap btn_start", "tap btn_play", "tap btn_play", "complete", "tap btn_restart");
-        Assert.DoesNotContain("[CongratPopupGUI]", screen);
-        Assert.Contains("lbl_mission_name: 25. HOMECOMING", screen);
-        Assert.Contains("[StartGameGUI]", screen);
+            // The next start of the app on the same progress: the button's own action runs at once.
+            Start(() => { PlayerPrefs.Path = prefs; User.Load(); });
+            Do("tap btn_start", "tap btn_play", "tap btn_play", "complete", "tap btn_restart");
+            Assert.DoesNotContain("[CongratPopupGUI]", screen);
+            Assert.Contains("lbl_mission_name: 25. HOMECOMING", screen);
+            Assert.Contains("[StartGameGUI]", screen);
+        }
+        finally
+        {
+            File.Delete(prefs);
+        }
     }
 
     [Fact]

@@ -3,6 +3,7 @@
  * navigation, popup stacking, the user's unlock and ownership rules, medals, localization,
  * the loadout's slot branches, the buy popup's buttons and the paid purchase path.
  */
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -400,12 +401,12 @@ public class LoadoutTests : GameTest
 
     // The paid purchase path.
 
-    /// <summary>A paid store whose restore finds the Huey and the Chinook.</summary>
+    /// <summary>A paid store whose restore finds the Huey, the Chinook and a product the game does not know.</summary>
     class RestoringStore : PaidStore
     {
         public override void Restore()
         {
-            Host.Later(() => RaiseRestored(new[] { "huey", "chinook" }));
+            Host.Later(() => RaiseRestored(new[] { "huey", "chinook", "gold_pack" }));
         }
     }
 
@@ -436,10 +437,13 @@ public class LoadoutTests : GameTest
     }
 
     [Fact]
-    public void Restore_RecordsAndSavesEachProductTheStoreReturns()
+    public void Restore_RecordsAndSavesEachKnownProductTheStoreReturns()
     {
         Start(TutorialPlayed, PlatformTypes.GooglePlay, new RestoringStore());
+        List<eIAP> bought = new List<eIAP>();
+        PluginManager.iap.OnPurchaseSuccess += bought.Add;
         Do("tap btn_options", "tap btn_restore_purchase");
+        Assert.Equal(new[] { eIAP.Huey, eIAP.Chinook }, bought);
         Assert.True(User.HasIAP_Huey && User.HasIAP_Chinook);
         Assert.False(User.HasIAP_TheCrane);
         Assert.Equal(1, PlayerPrefs.GetInt("user_HasIAP_Chinook"));

@@ -119,11 +119,8 @@ namespace UnityEngine
 
     public class Animation : Component
     {
-        public string lastPlayed;
-
         public void Play(string clip)
         {
-            lastPlayed = clip;
             Debug.Log("Animation.Play " + clip + " on " + name);
         }
     }

@@ -39,14 +39,6 @@ namespace UnityEngine
 
         public static void SetJoystickNames(params string[] names) { joysticks = (string[])names.Clone(); }
 
-        public static void SetMouseButton(int button, bool down)
-        {
-            if (down)
-                buttons.Add(button);
-            else
-                buttons.Remove(button);
-        }
-
         internal static void EndFrame()
         {
             keysBefore.Clear();

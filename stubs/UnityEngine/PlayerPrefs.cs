@@ -53,31 +53,11 @@ namespace UnityEngine
             return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
 
-        public static string GetString(string key, string defaultValue = "")
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-        }
-
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
         public static void SetInt(string key, int value) { Set(key, value); }
 
         public static void SetFloat(string key, float value) { Set(key, value); }
-
-        public static void SetString(string key, string value) { Set(key, value); }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
 
         /// <summary>Writes the file (through a temporary file, so a kill never leaves half of it).</summary>
         public static void Save()

@@ -34,7 +34,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeSinceLevelLoad { get; internal set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
@@ -45,14 +44,13 @@ namespace UnityEngine
             unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
-            unscaledTime += seconds;
             timeSinceLevelLoad += deltaTime;
             frameCount++;
         }
 
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = timeSinceLevelLoad = 0f;
+            deltaTime = unscaledDeltaTime = time = timeSinceLevelLoad = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -61,8 +59,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message); }
-
-        public static void LogWarning(object message) { Write(message); }
 
         public static void LogError(object message) { Write(message); }
 

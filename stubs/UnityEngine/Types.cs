@@ -1,4 +1,4 @@
-// Stand-in for Unity's small value types and helpers: vectors, Quaternion (Euler angles only), Color, Bounds, Mathf, Random, KeyCode, attributes.
+// Stand-in for Unity's small value types and helpers: vectors, Quaternion (no angles), Color, Bounds, Mathf, Random, KeyCode, attributes.
 using System;
 using System.Globalization;
 
@@ -37,23 +37,12 @@ namespace UnityEngine
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
     }
 
-    /// <summary>Holds the Euler angles (0..360); no rotation math is needed here.</summary>
+    /// <summary>A rotation the game sets and nothing here reads, so it holds no angles.</summary>
     public struct Quaternion
     {
-        Vector3 angles;
-
         public static Quaternion identity { get { return new Quaternion(); } }
 
-        public Vector3 eulerAngles { get { return angles; } }
-
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion { angles = new Vector3(Wrap(x), Wrap(y), Wrap(z)) };
-        }
-
-        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-        static float Wrap(float a) { return a - (float)Math.Floor(a / 360f) * 360f; }
+        public static Quaternion Euler(Vector3 euler) { return new Quaternion(); }
     }
 
     public struct Color
@@ -105,8 +94,6 @@ namespace UnityEngine
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int i) { return Math.Abs(i); }
     }
 
     public static class Random
@@ -119,8 +106,6 @@ namespace UnityEngine
         public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 
         public static float value { get { return (float)generator.NextDouble(); } }
-
-        public static void InitState(int seed) { generator = new System.Random(seed); }
     }
 
     public enum KeyCode
