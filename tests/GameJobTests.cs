@@ -147,18 +147,14 @@ public class GameJobTests : GameTest
     [Fact]
     public void Job18_MilitaryRadio_Channel10nMinus5OnlyWithEffectsOn()
     {
-        Start(() => User.firstStartHint = true);
-        MilitaryRadio.PlayMilitaryRadio(MilitaryRadio.eType.radio_3);
-        MilitaryRadio.PlayMilitaryRadio(MilitaryRadio.eType.radio_10);
-        MilitaryRadio.PlayMilitaryRadio(MilitaryRadio.eType.none);
+        Loadout(1);
+        Do("tap btn_play", "radio 3", "radio 10", "radio 0");
         Assert.Equal(new[] { "channel=25", "channel=95" }, Host.Log.Where(l => l.StartsWith("FMOD setParameterValue event:/Radio/")).Select(l => l.Split(' ').Last()));
         Assert.Equal(2, Host.Log.Count(l => l == "FMOD start event:/Radio/military"));
 
-        // Effects off, as the options screen switches them.
-        Do("tap btn_options", "tap btn_voice_on");
-        int logged = Host.Log.Count;
-        MilitaryRadio.PlayMilitaryRadio(MilitaryRadio.eType.radio_1);
-        Assert.Equal(logged, Host.Log.Count);
+        // Effects off, as the pause popup switches them.
+        Do("tap btn_pause", "tap btn_voice_on", "tap btn_resume");
+        Assert.DoesNotContain("event:/Radio/", Do("radio 1"));
     }
 
     void AssertModels(int heli, int weapon)
@@ -212,26 +208,17 @@ public class GameJobTests : GameTest
     {
         Loadout(1);
         AmbientColorSwitch zone = Resources.FindObjectsOfTypeAll<AmbientColorSwitch>()[0];
-        Color before = new Color(0.1f, 0.1f, 0.1f);
-        RenderSettings.ambientLight = before;
-        Host.Trigger(zone.gameObject, zone.collider);
-        Do("wait 1.2");
-        Assert.Equal(before, RenderSettings.ambientLight);
-
-        Host.Trigger(zone.gameObject, CGame.gameManager.helicopter.collider);
-        Do("wait 1");
-        Assert.Equal(zone.color, RenderSettings.ambientLight);
+        RenderSettings.ambientLight = new Color(0.1f, 0.1f, 0.1f);
+        Do("zone", "wait 1");
+        Assert.Contains("  ambient: " + zone.color + "\n", screen);
     }
 
     [Fact]
     public void Job22_GizmoDrawer_BlueWireCubeAtTheZoneBounds()
     {
         Loadout(1);
-        Collider zone = Resources.FindObjectsOfTypeAll<GizmoDrawer>()[0].collider;
-        zone.bounds = new Bounds(new Vector3(1, 2, 3), new Vector3(40, 10, 30));
-        Gizmos.Drawn.Clear();
-        Host.Send("OnDrawGizmos");
-        Assert.Equal(new[] { (Color.blue, new Vector3(1, 2, 3), new Vector3(40, 10, 30)) }, Gizmos.Drawn);
+        Bounds zone = Resources.FindObjectsOfTypeAll<GizmoDrawer>()[0].collider.bounds;
+        Assert.Equal(new[] { "wire cube " + Color.blue + " center " + zone.center + " size " + zone.size }, Do("gizmos").Split('\n').Where(line => line.StartsWith("wire cube")));
     }
 
     [Fact]
@@ -253,7 +240,7 @@ public class GameJobTests : GameTest
         Assert.DoesNotContain("[PauseGUI]", screen);
 
         // Landing, it eases back to full speed; a pause meanwhile stops it all the same.
-        tutorial.currentState = Tutorial.eTutorialState.Land1;
+        Assert.Contains("lbl_text: " + Localization.Localize("TUTORIAL_Land1"), Do("step"));
         Do("tap btn_pause", "tap btn_resume");
         Assert.InRange(Time.timeScale, 0.01f, 0.5f);
         Do("tap btn_pause", "wait 0.5");

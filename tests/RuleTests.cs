@@ -171,22 +171,23 @@ public class PopupLayerTests : GameTest
     [Fact]
     public void Popups_StackInFrontOfEachOther_AndOnlyTheTopOneTakesInput()
     {
-        Start(() => { User.ActLevel = 2; User.firstStartHint = true; TutorialPlayed(); });
-        Do("tap btn_start", "tap btn_play", "tap btn_heli_2_get_now");
-        float hintZ = CGame.popupLayer.GetComponentInChildren<ControlHintGUI>().transform.localPosition.z;
-        Assert.Equal(hintZ - 10f, CGame.popupLayer.buyPopupGUI.transform.localPosition.z);
-        Assert.Equal(hintZ - 10f, PopupLayer.GetActualPopupZ());
-        Assert.True(screen.IndexOf("[ControlHintGUI]") < screen.IndexOf("[BuyPopupGUI]"));
+        // Mission 2 again after a level-up: the unlock popup, then the control hint over it.
+        Start(() => { User.ActLevel = 4; User.IsJustLevelUp = true; User.firstStartHint = true; TutorialPlayed(); });
+        Do("tap btn_start", "tap btn_mission_2", "tap btn_play");
+        float unlockZ = CGame.popupLayer.GetComponentInChildren<UnlockPopupGUI>().transform.localPosition.z;
+        Assert.Equal(unlockZ - 10f, CGame.popupLayer.GetComponentInChildren<ControlHintGUI>().transform.localPosition.z);
+        Assert.Equal(unlockZ - 10f, PopupLayer.GetActualPopupZ());
+        Assert.True(screen.IndexOf("[UnlockPopupGUI]") < screen.IndexOf("[ControlHintGUI]"));
 
         Do(ControlManagerTests.Pad, "key RightArrow");
-        string[] layers = screen.Split("[ControlHintGUI]");
+        string[] layers = screen.Split("[UnlockPopupGUI]");
         Assert.Contains("btn_play (focus)", layers[0]);
-        Assert.Contains("btn_ok (focus)", layers[1].Split("[BuyPopupGUI]")[0]);
-        Assert.Contains("btn_buy (focus)", layers[1].Split("[BuyPopupGUI]")[1]);
+        Assert.Contains("btn_ok (focus)", layers[1].Split("[ControlHintGUI]")[0]);
+        Assert.Contains("btn_control_difficulty (focus)", layers[1].Split("[ControlHintGUI]")[1]);
 
         Do("key JoystickButton1");
-        Assert.DoesNotContain("[BuyPopupGUI]", screen);
-        Assert.Contains("[ControlHintGUI]", screen);
+        Assert.DoesNotContain("[ControlHintGUI]", screen);
+        Assert.Contains("[UnlockPopupGUI]", screen);
         Assert.True(PopupLayer.HasOpenedPopup());
         Do("key JoystickButton1");
         Assert.False(PopupLayer.HasOpenedPopup());

@@ -16,7 +16,7 @@ public static class Program
         {
             if (args[i] == "--prefs")
                 prefs = args[i + 1];
-            else if (args[i] == "--platform" && Enum.TryParse(args[i + 1], out platform))
+            else if (args[i] == "--platform" && Enum.IsDefined(typeof(PlatformTypes), args[i + 1]) && Enum.TryParse(args[i + 1], out platform))
                 continue;
             else
             {

@@ -3,9 +3,11 @@
  * the CGame root (kept across levels) with the menu and popup layers, sound, plug-ins, adverts,
  * storage, the gamepad hint and the GUI camera; every other level holds the GameManager root with
  * HeliStartup's models and the HUD, and the tutorial level also the Tutorial. The prefab helper
- * builds each object from its fields; this class adds only the data that prefabs carry.
+ * builds each object from its fields; this class adds only the data that prefabs carry, and puts
+ * each button's label under its button, as the prefabs hold them.
  */
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -33,8 +35,12 @@ public static class Scenes
         Object.Destroy(hint.canvas.gameObject);
         hint.canvas = hint.gameObject.AddComponent<Canvas>();
         hint.gameObject.AddComponent<CanvasGroup>();
-        Add<MenuLayer>(game, "MenuLayer");
+        MenuLayer menu = Add<MenuLayer>(game, "MenuLayer");
         PopupLayer popups = Add<PopupLayer>(game, "PopupLayer");
+        foreach (Component layer in new Component[] { menu, popups })
+            foreach (FieldInfo field in layer.GetType().GetFields())
+                if (field.GetValue(layer) is Component screen)
+                    LabelsUnderButtons(screen);
         Add<SoundManager>(game, "SoundManager");
         Add<PluginManager>(game, "PluginManager");
         Add<AdvertManager>(game, "AdvertManager");
@@ -78,11 +84,27 @@ public static class Scenes
         // its bounds.
         AmbientColorSwitch zone = Add<AmbientColorSwitch>(manager, "AmbientZone");
         zone.color = new Color(0.2f, 0.3f, 0.5f);
-        zone.gameObject.AddComponent<Collider>().isTrigger = true;
+        Collider area = zone.gameObject.AddComponent<Collider>();
+        area.isTrigger = true;
+        area.bounds = new Bounds(new Vector3(0, 30, 200), new Vector3(80, 60, 120));
         zone.gameObject.AddComponent<GizmoDrawer>();
+        LabelsUnderButtons(manager);
 
         if (level == (int)CGame.eApplicationLevel.tutorial)
             Add<Tutorial>(manager, "Tutorial");
+    }
+
+    /// <summary>Puts each label lbl_X under its button btn_X (the main menu's lbl_controlhint under btn_controller_help), so that a hidden button hides its label.</summary>
+    static void LabelsUnderButtons(Component screen)
+    {
+        foreach (SpriteText label in screen.GetComponentsInChildren<SpriteText>(true))
+        {
+            if (!label.name.StartsWith("lbl_"))
+                continue;
+            Transform button = label.transform.parent.FindChild(label.name == "lbl_controlhint" ? "btn_controller_help" : "btn_" + label.name.Substring(4));
+            if (button != null)
+                label.transform.parent = button;
+        }
     }
 
     static T Add<T>(Component root, string name) where T : Component

@@ -1,8 +1,9 @@
 /*
  * The host's part of a run: starts the game from level 0 as Unity would, runs frames at 60 per
- * second, turns one command line into input for the game (or the level scripts' calls), and
- * describes what the screen shows: the menu screen, the HUD and each open popup, top last, with
- * their active labels and buttons.
+ * second, turns one command line into input for the game (or the calls of the level's scripts,
+ * Unity's physics and the editor), and describes what the screen shows: in a mission the level's
+ * models and ambient light, then the menu screen, the HUD and each open popup, top last, with
+ * their active labels, buttons and scroll positions, and the more-games panel over them all.
  */
 using System;
 using System.Collections.Generic;
@@ -19,6 +20,9 @@ public class Session
 
     /// <summary>Frames run after every command, so that the next frame's Start and level loads show.</summary>
     const int SettleFrames = 6;
+
+    /// <summary>Commands that act on the running mission's level.</summary>
+    static readonly string[] MissionCommands = { "tag", "complete", "fail", "radio", "zone", "gizmos" };
 
     int logShown;
 
@@ -75,6 +79,12 @@ public class Session
     public string Describe()
     {
         StringBuilder text = new StringBuilder();
+        if (Application.loadedLevel != 0 && HeliStartup.Instance != null)
+        {
+            text.AppendLine("[Level]");
+            text.AppendLine("  models: " + string.Join(", ", HeliStartup.Instance.heliModels.Concat(HeliStartup.Instance.weaponModels).Where(model => model.activeSelf).Select(model => model.name)));
+            text.AppendLine("  ambient: " + RenderSettings.ambientLight);
+        }
         foreach (Component layer in Layers())
         {
             text.AppendLine("[" + layer.GetType().Name + "]");
@@ -90,7 +100,11 @@ public class Session
                     + (button.transform.FindChild("ControllerGUI(Clone)") != null ? " (focus)" : ""));
             if (buttons.Count > 0)
                 text.AppendLine("  buttons: " + string.Join(", ", buttons));
+            foreach (UIScrollList list in layer.GetComponentsInChildren<UIScrollList>())
+                text.AppendLine("  " + list.name + " scroll: " + list.ScrollPosition.ToString("0.00", CultureInfo.InvariantCulture));
         }
+        if (MoreGamesPanelController.Instance.IsShowPanel())
+            text.AppendLine("[MoreGamesPanel]");
         return text.ToString();
     }
 
@@ -120,7 +134,7 @@ public class Session
         }
     }
 
-    /// <summary>Returns null when the command ran, or a one-line answer when it could not.</summary>
+    /// <summary>Returns null when the command ran and frames are to follow, else what to print: a one-line answer when it could not run, or what it drew.</summary>
     string Command(string line)
     {
         string[] words = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
@@ -128,13 +142,21 @@ public class Session
             return "";
         string arg = words.Length > 1 ? words[1].Trim() : "";
         GameManager mission = CGame.gameManager;
+        if (MissionCommands.Contains(words[0]) && mission == null)
+            return "no mission is running";
 
         switch (words[0])
         {
             case "tap":
-                UIButton button = Layers().Reverse().SelectMany(layer => layer.GetComponentsInChildren<UIButton>()).FirstOrDefault(b => b.name == arg);
+                if (MoreGamesPanelController.Instance.IsShowPanel())
+                    return "the more-games panel covers the screen";
+                IEnumerable<Component> layers = Layers().Reverse();
+                // The top popup's backdrop takes the touches meant for what lies under it.
+                if (PopupLayer.HasOpenedPopup())
+                    layers = layers.OfType<GUIPopup>().Take(1);
+                UIButton button = layers.SelectMany(layer => layer.GetComponentsInChildren<UIButton>()).FirstOrDefault(b => b.name == arg);
                 if (button == null)
-                    return "no button '" + arg + "' on screen";
+                    return Layers().Any(layer => layer.GetComponentsInChildren<UIButton>().Any(b => b.name == arg)) ? arg + " is under the open popup" : "no button '" + arg + "' on screen";
                 return button.Tap() ? null : arg + " is disabled";
             case "key":
                 KeyCode key;
@@ -164,6 +186,8 @@ public class Session
                 Run(Mathf.Max(1, (int)Math.Round(seconds / FrameTime)));
                 return null;
             case "alert":
+                if (!EtceteraAndroidManager.IsAlertShown)
+                    return "no alert is shown";
                 if (arg == "cancel")
                     EtceteraAndroidManager.RaiseAlertCancelled();
                 else
@@ -174,11 +198,33 @@ public class Session
                     return "usage: panel hide";
                 MoreGamesPanelController.Instance.Hide();
                 return null;
+            case "radio":
+                int radio;
+                if (!int.TryParse(arg, out radio))
+                    return "usage: radio N";
+                MilitaryRadio.PlayMilitaryRadio((MilitaryRadio.eType)radio);
+                return null;
+            case "zone":
+                // Unity's physics: the helicopter flies into the level's ambient zone.
+                AmbientColorSwitch zone = Resources.FindObjectsOfTypeAll<AmbientColorSwitch>()[0];
+                Host.Trigger(zone.gameObject, mission.helicopter.collider);
+                return null;
+            case "gizmos":
+                // The editor's scene view.
+                Gizmos.Drawn.Clear();
+                Host.Send("OnDrawGizmos");
+                return string.Join("\n", Gizmos.Drawn.Select(drawn => "wire cube " + drawn.color + " center " + drawn.center + " size " + drawn.size));
+            case "step":
+                Tutorial[] tutorial = Resources.FindObjectsOfTypeAll<Tutorial>();
+                if (tutorial.Length == 0)
+                    return "no tutorial is running";
+                if (tutorial[0].currentState == Tutorial.eTutorialState.Restore)
+                    return "the tutorial is at its last step";
+                tutorial[0].currentState++;
+                return null;
             case "tag":
             case "complete":
             case "fail":
-                if (mission == null)
-                    return "no mission is running";
                 if (words[0] == "tag")
                     mission.DogTagFound();
                 else if (words[0] == "complete")
@@ -195,7 +241,7 @@ public class Session
                 End();
                 return "";
             default:
-                return "commands: tap NAME, key KEYCODE, pad NAME|none, axis NAME VALUE, wait SECONDS, alert BUTTON|cancel, panel hide, tag, complete, fail DEATHTYPE, quit";
+                return "commands: tap NAME, key KEYCODE, pad NAME|none, axis NAME VALUE, wait SECONDS, alert BUTTON|cancel, panel hide, tag, complete, fail DEATHTYPE, radio N, zone, step, gizmos, quit";
         }
     }
 }

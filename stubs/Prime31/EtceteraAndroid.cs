@@ -9,6 +9,7 @@ namespace Prime31
         public static void showAlert(string title, string message, string positiveButton)
         {
             Debug.Log("ALERT " + title + ": " + message + " [" + positiveButton + "]");
+            EtceteraAndroidManager.IsAlertShown = true;
         }
 
         public static void askForReview(string title, string message)
@@ -22,15 +23,20 @@ namespace Prime31
         public static event Action<string> alertButtonClickedEvent;
         public static event Action alertCancelledEvent;
 
+        /// <summary>From showAlert until the user answers the alert.</summary>
+        public static bool IsAlertShown { get; internal set; }
+
         // The user pressed the alert's button with this label.
         public static void RaiseAlertButtonClicked(string button)
         {
+            IsAlertShown = false;
             alertButtonClickedEvent?.Invoke(button);
         }
 
         // The user dismissed the alert.
         public static void RaiseAlertCancelled()
         {
+            IsAlertShown = false;
             alertCancelledEvent?.Invoke();
         }
     }
