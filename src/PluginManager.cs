@@ -66,10 +66,10 @@ public class PluginManager : MonoBehaviour {
         }
 
         private void Succeeded(string productId) {
-            // A product the game does not know is no purchase.
-            if (Array.IndexOf(productIds, productId) < 0)
-                return;
             eIAP product = ToProduct(productId);
+            // A product the game does not know is no purchase.
+            if ((int)product < 0)
+                return;
             switch (product) {
                 case eIAP.Huey:
                     User.HasIAP_Huey = true;

@@ -45,7 +45,7 @@ public class GameJobTests : GameTest
             Assert.Contains("[MainMenuGUI]", screen);
 
             // The next start of the app on the same progress: the button's own action runs at once.
-            Start(() => { PlayerPrefs.Path = prefs; User.Load(); });
+            StartWithPrefs(prefs);
             Do("tap btn_start", "tap btn_play", "tap btn_play", "complete", "tap btn_restart");
             Assert.DoesNotContain("[CongratPopupGUI]", screen);
             Assert.Contains("lbl_mission_name: 25. HOMECOMING", screen);
@@ -110,7 +110,7 @@ public class GameJobTests : GameTest
         File.Delete(prefs);
         try
         {
-            Start(() => { PlayerPrefs.Path = prefs; User.Load(); });
+            StartWithPrefs(prefs);
             Assert.Contains("[GamepadHint]\n  navigation: Navigate\n  back: Back / pause\n  a: Select", screen);
             Assert.Contains("dismiss: Press any button to close", screen);
             // The back press that dismisses it does not reach the menu below, which would quit.
@@ -118,7 +118,7 @@ public class GameJobTests : GameTest
             Assert.DoesNotContain("[GamepadHint]", screen);
             Assert.Contains("[MainMenuGUI]", screen);
 
-            Start(() => { PlayerPrefs.Path = prefs; User.Load(); });
+            StartWithPrefs(prefs);
             Assert.DoesNotContain("[GamepadHint]", screen);
         }
         finally

@@ -44,6 +44,12 @@ public abstract class GameTest
         screen = game.Execute("");
     }
 
+    /// <summary>Starts a run that keeps its prefs in `file`, as a new start of the app on the same device.</summary>
+    protected void StartWithPrefs(string file)
+    {
+        Start(() => { PlayerPrefs.Path = file; User.Load(); });
+    }
+
     /// <summary>Runs the commands in order; returns what the last one printed.</summary>
     protected string Do(params string[] commands)
     {

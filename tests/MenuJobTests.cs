@@ -19,12 +19,6 @@ public class MenuJobTests : GameTest
         Do("tap btn_play");
     }
 
-    /// <summary>Starts a run that keeps its prefs in `file`, as a new start of the app on the same device.</summary>
-    void StartWithPrefs(string file)
-    {
-        Start(() => { PlayerPrefs.Path = file; User.Load(); });
-    }
-
     [Fact]
     public void Job01_Start_OpensTheMainMenuWithMusicAndTheNextSloganEachStart()
     {

@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
-        static readonly HashSet<int> buttons = new HashSet<int>(), buttonsBefore = new HashSet<int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static string[] joysticks = new string[0];
 
@@ -23,9 +22,10 @@ namespace UnityEngine
 
         public static string[] GetJoystickNames() { return (string[])joysticks.Clone(); }
 
-        public static bool GetMouseButton(int button) { return buttons.Contains(button); }
+        /// <summary>The host plays no mouse or touch drag (a tap goes to the button itself), so no mouse button is ever down.</summary>
+        public static bool GetMouseButton(int button) { return false; }
 
-        public static bool GetMouseButtonUp(int button) { return !buttons.Contains(button) && buttonsBefore.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return false; }
 
         public static void SetKey(KeyCode key, bool down)
         {
@@ -43,14 +43,11 @@ namespace UnityEngine
         {
             keysBefore.Clear();
             keysBefore.UnionWith(keys);
-            buttonsBefore.Clear();
-            buttonsBefore.UnionWith(buttons);
         }
 
         internal static void Reset()
         {
             keys.Clear();
-            buttons.Clear();
             EndFrame();
             axes.Clear();
             joysticks = new string[0];
