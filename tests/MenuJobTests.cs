@@ -212,6 +212,11 @@ public class MenuJobTests : GameTest
             float top = credits.ScrollPosition;
             Do("wait 0.1");
             Assert.True(credits.ScrollPosition > top, "the credits scroll by themselves");
+            Do("drag gamecredits_scr_list 0.5");
+            float dragged = credits.ScrollPosition;
+            Assert.InRange(dragged, 0.5f, 0.55f);
+            Do("wait 0.5");
+            Assert.True(credits.ScrollPosition > dragged, "the credits go on from where they were dragged");
 
             Assert.Contains("FMOD stop event:/Music/menu", Do("tap btn_sounds_on"));
             Assert.Contains("btn_sounds_off", screen);

@@ -57,8 +57,9 @@ public static class Scenes
         OptionsGUI options = popups.p_OptionsGUI;
         Container(options.p_GameCreditsTitle.gameObject).AddComponent<PackedSprite>();
         Container(options.p_GameCreditsName.gameObject).AddComponent<PackedSprite>();
-        Container(options.p_GameCreditsStartEmpty);
-        Container(options.p_GameCreditsEmpty);
+        // Spacers: a screen's height and more before and after the credits, a gap between two credits.
+        Container(options.p_GameCreditsStartEmpty).AddComponent<PackedSprite>().SetSize(0f, 800f);
+        Container(options.p_GameCreditsEmpty).AddComponent<PackedSprite>().SetSize(0f, 100f);
 
         Medals(popups.p_MissionCompletedGUI.ps_medal_gold, popups.p_MissionCompletedGUI.ps_medal_silver, popups.p_MissionCompletedGUI.ps_medal_bronze);
         Medals(popups.p_MissionFailedGUI.ps_medal_gold, popups.p_MissionFailedGUI.ps_medal_silver, popups.p_MissionFailedGUI.ps_medal_bronze);

@@ -21,6 +21,9 @@ public class Session
     /// <summary>Frames run after every command, so that the next frame's Start and level loads show.</summary>
     const int SettleFrames = 6;
 
+    /// <summary>Frames a drag takes while the finger is down.</summary>
+    const int DragFrames = 10;
+
     /// <summary>Commands that act on the running mission's level.</summary>
     static readonly string[] MissionCommands = { "tag", "complete", "fail", "radio", "zone", "gizmos" };
 
@@ -134,6 +137,25 @@ public class Session
         }
     }
 
+    /// <summary>The widget NAME that a touch reaches, else null and why: none while the more-games panel is open, and while a popup is open only the top popup's.</summary>
+    T Touched<T>(string name, string kind, out string refused) where T : Component
+    {
+        refused = null;
+        if (MoreGamesPanelController.Instance.IsShowPanel())
+        {
+            refused = "the more-games panel covers the screen";
+            return null;
+        }
+        IEnumerable<Component> layers = Layers().Reverse();
+        // The top popup's backdrop takes the touches meant for what lies under it.
+        if (PopupLayer.HasOpenedPopup())
+            layers = layers.OfType<GUIPopup>().Take(1);
+        T widget = layers.SelectMany(layer => layer.GetComponentsInChildren<T>()).FirstOrDefault(w => w.name == name);
+        if (widget == null)
+            refused = Layers().Any(layer => layer.GetComponentsInChildren<T>().Any(w => w.name == name)) ? name + " is under the open popup" : "no " + kind + " '" + name + "' on screen";
+        return widget;
+    }
+
     /// <summary>Returns null when the command ran and frames are to follow, else what to print: a one-line answer when it could not run, or what it drew.</summary>
     string Command(string line)
     {
@@ -148,16 +170,29 @@ public class Session
         switch (words[0])
         {
             case "tap":
-                if (MoreGamesPanelController.Instance.IsShowPanel())
-                    return "the more-games panel covers the screen";
-                IEnumerable<Component> layers = Layers().Reverse();
-                // The top popup's backdrop takes the touches meant for what lies under it.
-                if (PopupLayer.HasOpenedPopup())
-                    layers = layers.OfType<GUIPopup>().Take(1);
-                UIButton button = layers.SelectMany(layer => layer.GetComponentsInChildren<UIButton>()).FirstOrDefault(b => b.name == arg);
+                string refused;
+                UIButton button = Touched<UIButton>(arg, "button", out refused);
                 if (button == null)
-                    return Layers().Any(layer => layer.GetComponentsInChildren<UIButton>().Any(b => b.name == arg)) ? arg + " is under the open popup" : "no button '" + arg + "' on screen";
+                    return refused;
                 return button.Tap() ? null : arg + " is disabled";
+            case "drag":
+                string[] drag = arg.Split(' ');
+                float to;
+                if (drag.Length != 2 || !float.TryParse(drag[1], NumberStyles.Float, CultureInfo.InvariantCulture, out to) || to < 0f || to > 1f)
+                    return "usage: drag NAME POSITION";
+                UIScrollList list = Touched<UIScrollList>(drag[0], "scroll list", out refused);
+                if (list == null)
+                    return refused;
+                // The finger goes down on the list, the list follows it to the position, and it lifts.
+                Input.SetMouseButton(0, true);
+                float from = list.ScrollPosition;
+                for (int i = 1; i <= DragFrames; i++)
+                {
+                    list.ScrollListTo(Mathf.Lerp(from, to, (float)i / DragFrames));
+                    Run(1);
+                }
+                Input.SetMouseButton(0, false);
+                return null;
             case "key":
                 KeyCode key;
                 if (!Enum.TryParse(arg, out key))
@@ -241,7 +276,7 @@ public class Session
                 End();
                 return "";
             default:
-                return "commands: tap NAME, key KEYCODE, pad NAME|none, axis NAME VALUE, wait SECONDS, alert BUTTON|cancel, panel hide, tag, complete, fail DEATHTYPE, radio N, zone, step, gizmos, quit";
+                return "commands: tap NAME, drag NAME POSITION, key KEYCODE, pad NAME|none, axis NAME VALUE, wait SECONDS, alert BUTTON|cancel, panel hide, tag, complete, fail DEATHTYPE, radio N, zone, step, gizmos, quit";
         }
     }
 }
