@@ -336,6 +336,7 @@ public class BuyPopupGUI : GUIPopup {
 			// Closing before Refresh lets the start screen redraw with the new unlock state.
 			OnBack();
 			CGame.popupLayer.StartGameGUI.Refresh();
+			return;
 		}
 		
 		

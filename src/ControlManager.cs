@@ -165,7 +165,7 @@ public class ControlManager
         {
             currentProfile = profiles[0];
             if (OnControllerConnected != null)
-                OnControllerConnected(IsControllerConnected);
+                OnControllerConnected(false);
 
             IsControllerConnected = false;
         }
@@ -226,14 +226,16 @@ public class ControlManager
 
         bool pressed = false;
 
-        // Buttons are scanned in enum order. Only the first held one that differs from lastKey is
-        // reported, and then the method returns, so a button held across frames stays equal to
-        // lastKey and fires once.
+        // Buttons are scanned in enum order. The first held one is reported, and then the method
+        // returns, unless it is lastKey: that ends the scan, so a button held across frames, or a
+        // key that two buttons share, fires once.
         foreach (eControlButton key in Enum.GetValues(typeof(eControlButton)))
         {
             if (Input.GetKey(currentProfile.mapping[(int)key]))
             {
                 pressed = true;
+                if (lastKey == key)
+                    break;
                 if (OnButtonPressed != null && lastKey != key)
                 {
                     lastKey = key;
@@ -251,7 +253,7 @@ public class ControlManager
 
         // A stick direction fires only on the first frame past the threshold, and not when the
         // same direction was the last button reported.
-        if (!block)
+        if (!block && OnButtonPressed != null)
         {
 			if (direction == KeyCode.LeftArrow && direction != null && lastKey != eControlButton.LEFT)
 			{

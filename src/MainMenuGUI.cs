@@ -157,6 +157,7 @@ public class MainMenuGUI : GUIMenu
 	private void ShowPanelEventHandler()
 	{
 		moregamesopen = true;
+		StopAllCoroutines();
 		Time.timeScale = 1f;
 	}
 
@@ -293,10 +294,11 @@ public class MainMenuGUI : GUIMenu
 		btn_playgames_sav.SetInputDelegate(OnBtn_playgamessav_Input);
 
 		btn_playgames_log.gameObject.SetActive(true);
-		btn_playgames_ach.gameObject.SetActive(PluginManager.social.IsLoggedIn());
-		btn_playgames_sav.gameObject.SetActive(PluginManager.social.IsLoggedIn());
-		lbl_playgames_login.gameObject.SetActive(!PluginManager.social.IsLoggedIn());
-		lbl_playgames_logout.gameObject.SetActive(PluginManager.social.IsLoggedIn());
+		bool loggedIn = PluginManager.social != null && PluginManager.social.IsLoggedIn();
+		btn_playgames_ach.gameObject.SetActive(loggedIn);
+		btn_playgames_sav.gameObject.SetActive(loggedIn);
+		lbl_playgames_login.gameObject.SetActive(!loggedIn);
+		lbl_playgames_logout.gameObject.SetActive(loggedIn);
 
 		btn_controller_help.gameObject.SetActive((PlatformChecker.PlatformType==PlatformTypes.Android));
 	}

@@ -98,21 +98,21 @@ public class PauseGUI : GUIPopup
         // HACK update controller, too
         Transform btnActive = null;
         Transform controller = btn_sounds_on.transform.FindChild("ControllerGUI(Clone)");
-        btnActive = btn_sounds_off.transform;
+        btnActive = User.IsSoundEnabled ? btn_sounds_on.transform : btn_sounds_off.transform;
         if (controller == null)
         {
             controller = btn_sounds_off.transform.FindChild("ControllerGUI(Clone)");
-            btnActive = btn_sounds_on.transform;
+            btnActive = User.IsSoundEnabled ? btn_sounds_on.transform : btn_sounds_off.transform;
         }
         if (controller == null)
         {
             controller = btn_voice_on.transform.FindChild("ControllerGUI(Clone)");
-            btnActive = btn_voice_off.transform;
+            btnActive = User.IsVoiceEnabled ? btn_voice_on.transform : btn_voice_off.transform;
         }
         if (controller == null)
         {
             controller = btn_voice_off.transform.FindChild("ControllerGUI(Clone)");
-            btnActive = btn_voice_on.transform;
+            btnActive = User.IsVoiceEnabled ? btn_voice_on.transform : btn_voice_off.transform;
         }
 
         if (controller != null)

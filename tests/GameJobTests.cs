@@ -101,6 +101,24 @@ public class GameJobTests : GameTest
         Start(() => TutorialPlayed(), PlatformTypes.Android);
         Do("alert Ok", "pad Google Nexus Remote", "key JoystickButton0");
         Assert.Contains("[SelectMissionGUI]", screen);
+
+        // RIGHT and FIRE2 share button 5: held, it moves the focus once.
+        Start(() => { TutorialPlayed(); User.firstStartHint = true; });
+        Do("pad ASUS GAMEPAD TV500BG");
+        Input.SetKey(KeyCode.JoystickButton5, true);
+        Do("wait 0.2");
+        Input.SetKey(KeyCode.JoystickButton5, false);
+        Assert.Contains("btn_start, btn_options (focus)", Do("wait 0.1"));
+        // With no screen listening, a stick push is dropped.
+        ControlManager.OnButtonPressed = null;
+        Assert.DoesNotContain("Exception", Do("axis H1 1", "wait 0.1"));
+        Do("axis H1 0");
+        // Unplugged, the controller is reported gone.
+        bool connected = true;
+        ControlManager.OnControllerConnected = state => connected = state;
+        Do("pad none", "wait 0.1");
+        ControlManager.OnControllerConnected = null;
+        Assert.False(connected);
     }
 
     [Fact]

@@ -57,6 +57,9 @@ public class MenuJobTests : GameTest
         Assert.Contains("[MainMenuGUI]", Do("tap btn_quit", "tap btn_more_games", "wait 1", "tap btn_quit"));
         Assert.True(Logged("MOREGAMES panel shown"));
         Assert.Contains("[MainMenuGUI]", Do("panel hide", "tap btn_quit"));
+        // Opened again at once, the panel still blocks a back press a moment later.
+        Assert.Contains("[MainMenuGUI]", Do("tap btn_more_games", "wait 1.5", "key Escape"));
+        Do("panel hide");
         Assert.Contains("(the game has quit)", Do("wait 1", "tap btn_quit"));
 
         // Controller help (Android only) blocks quitting for another second.
@@ -174,7 +177,7 @@ public class MenuJobTests : GameTest
         // No reward video ready: the cached fullscreen ad unlocks instead.
         Do("tap btn_weapon_2");
         AdvertManager.HasVideoAd = false;
-        Do("tap btn_video");
+        Assert.DoesNotContain("SPONSORPAY reward video shown", Do("tap btn_video"));
         Assert.True(Logged("ADMOB interstitial shown"));
         Assert.True(Logged("ACHIEVEMENT_ID_MINIGUN_FULLSCREEN"));
         Assert.Contains("lbl_weapon_name: ROTARY GUN", screen);
