@@ -84,6 +84,7 @@ public class GamepadHint : MonoBehaviour
 		}
 		else
 		{
+
 			StopAllCoroutines();
 			canvas.gameObject.SetActive(visible);
 			group.alpha = 1;
