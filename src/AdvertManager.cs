@@ -37,7 +37,7 @@ public class AdvertManager : MonoBehaviour {
             instance = this;
 
             #region "movies - rewarded videos"
-            SponsorPayPluginMonoBehaviour spPluginComponent = gameObject.AddComponent<SponsorPayPluginMonoBehaviour>() as SponsorPayPluginMonoBehaviour;
+            gameObject.AddComponent<SponsorPayPluginMonoBehaviour>();
             DontDestroyOnLoad(gameObject);
             sponsorPayPlugin = SponsorPayPluginMonoBehaviour.PluginInstance;
 

@@ -372,16 +372,16 @@ public class BuyPopupGUI : GUIPopup {
 				OnBack();
 				CGame.popupLayer.StartGameGUI.Refresh();
 				
-				Debug.Log("AdvertManager ok " + "ShowRewardVideo");
+				Debug.Log("AdvertManager ok ShowRewardVideo");
 			} else {
-				Debug.Log("AdvertManager fail " + "ShowRewardVideo");
+				Debug.Log("AdvertManager fail ShowRewardVideo");
 			}
 			
 			AdvertManager.Instance.LoadRewardVideo((bool res2) => {
 				if (res2) {
-					Debug.Log("AdvertManager ok " + "LoadRewardVideo");
+					Debug.Log("AdvertManager ok LoadRewardVideo");
 				} else {
-					Debug.Log("AdvertManager fail " + "LoadRewardVideo");
+					Debug.Log("AdvertManager fail LoadRewardVideo");
 				}
 			});
 			

@@ -145,7 +145,7 @@ public class MainMenuGUI : GUIMenu
 		GPGManager.authenticationFailedEvent += ResfreshGPGSButtonsout;
 		GPGManager.userSignedOutEvent += LoggedOut;
 
-		bool tmp = ZalderexPlugin.IsOldInstall();
+		ZalderexPlugin.IsOldInstall();
 
 		Debug.Log("gpgs subscribed to events");
 	}

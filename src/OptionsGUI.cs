@@ -503,7 +503,7 @@ public class OptionsGUI : GUIPopup
         SoundManager.Instance.PlayGUITap();
         // Steps to the next quality level and wraps at max back to low, so max itself is never
         // stored.
-        User.Quality = (eQuality)((int)User.Quality + 1);
+        User.Quality++;
         if (User.Quality == eQuality.max)
         {
             User.Quality = eQuality.low;
@@ -535,7 +535,7 @@ public class OptionsGUI : GUIPopup
     {
         SoundManager.Instance.PlayGUITap();
         // Cycles through the control modes and wraps at max back to amateur.
-        User.ControlDifficulty = (eControl)((int)User.ControlDifficulty + 1);
+        User.ControlDifficulty++;
         if (User.ControlDifficulty == eControl.max)
         {
             User.ControlDifficulty = eControl.amateur;

@@ -500,13 +500,13 @@ public class StartGameGUI : GUIMenu
     /// </summary>
     public void Refresh()
     {
-        lbl_copter_name.SetText("" + CGame.gameManager.helicopter.Info.Name.ToUpper());
+        lbl_copter_name.SetText(CGame.gameManager.helicopter.Info.Name.ToUpper());
 
         // With no weapon equipped, the weapon bars are zeroed and a "select weapon" prompt is
         // shown.
         if (CGame.gameManager.weapon != null)
         {
-            lbl_weapon_name.SetText("" + CGame.gameManager.weapon.Info.Name.ToUpper());
+            lbl_weapon_name.SetText(CGame.gameManager.weapon.Info.Name.ToUpper());
             // Stats are scaled onto the 0–1 bar range: fire rate and accuracy divide by 3 and
             // damage by 300. A fire rate of 1.5 fills half the bar.
             pb_weapon_firerate.Value = CGame.gameManager.weapon.Info.FireRate / 3f;
