@@ -199,7 +199,7 @@ public class BuyPopupGUI : GUIPopup {
 		
 			switch (_heliInfo.Type) {
 				case HelicopterInfo.eType.Scout:
-					t_object_parent.transform.localPosition = new Vector3(0, 0, 0);
+					t_object_parent.transform.localPosition = Vector3.zero;
 				break;
 		
 				case HelicopterInfo.eType.Huey:

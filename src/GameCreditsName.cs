@@ -14,7 +14,7 @@ public class GameCreditsName : MonoBehaviour
 
     void InitLabels()
     {
-        lbl_name.borderColor = new Color(0, 0, 0);
+        lbl_name.borderColor = Color.black;
         // Text is clipped outside ±400 units vertically.
         lbl_name.topClipPosition = new Vector3(0, 400, 0);
         lbl_name.bottomClipPosition = new Vector3(0, -400, 0);

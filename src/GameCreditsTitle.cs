@@ -14,7 +14,7 @@ public class GameCreditsTitle : MonoBehaviour
 
     void InitLabels()
     {
-        lbl_title.borderColor = new Color(0, 0, 0);
+        lbl_title.borderColor = Color.black;
         // Text is clipped outside ±400 units vertically.
         lbl_title.topClipPosition = new Vector3(0, 400, 0);
         lbl_title.bottomClipPosition = new Vector3(0, -400, 0);

@@ -39,7 +39,7 @@ public class GamepadHint : MonoBehaviour
 			gameObject.SetActive(false);
 		}
 		else
-		if(User.firstStartHint && Application.loadedLevel == 0)
+		if(User.firstStartHint && Application.loadedLevel == (int)CGame.eApplicationLevel.menu)
 		{
 			gameObject.SetActive(false);
 		}

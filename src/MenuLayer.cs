@@ -22,7 +22,7 @@ public class MenuLayer : MonoBehaviour
 
         mainMenuGUI = Instantiate(p_MainMenuGUI) as MainMenuGUI;
         mainMenuGUI.transform.parent = transform;
-        mainMenuGUI.transform.localPosition = new Vector3(0f, 0f, 0f);
+        mainMenuGUI.transform.localPosition = Vector3.zero;
         mainMenuGUI.Init();
     }
 
@@ -52,7 +52,7 @@ public class MenuLayer : MonoBehaviour
 
         selectMissionGUI = Instantiate(p_SelectMissionGUI) as SelectMissionGUI;
         selectMissionGUI.transform.parent = transform;
-        selectMissionGUI.transform.localPosition = new Vector3(0f, 0f, 0f);
+        selectMissionGUI.transform.localPosition = Vector3.zero;
         selectMissionGUI.Init();
     }
     
@@ -81,7 +81,7 @@ public class MenuLayer : MonoBehaviour
 
         startGameGUI = Instantiate(p_StartGameGUI) as StartGameGUI;
         startGameGUI.transform.parent = transform;
-        startGameGUI.transform.localPosition = new Vector3(0f, 0f, 0f);
+        startGameGUI.transform.localPosition = Vector3.zero;
         startGameGUI.Init();
     }
     

@@ -222,7 +222,7 @@ public class PauseGUI : GUIPopup
         SoundManager.Instance.PlayGUITap();
         // Scene 1 is handled as the tutorial: time resumes almost frozen and a Tutorial coroutine
         // ramps it up depending on the step.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == (int)CGame.eApplicationLevel.tutorial)
         {
             Tutorial[] tutorial = Resources.FindObjectsOfTypeAll<Tutorial>();
             if (tutorial.Length > 0)
@@ -403,7 +403,7 @@ public class PauseGUI : GUIPopup
     {
         // Freezes the game for as long as the popup is open and not resumed; any timeScale set by
         // others is overridden every frame.
-        if (Time.timeScale > 0f & !resumed) Time.timeScale = 0f;
+        if (Time.timeScale > 0f && !resumed) Time.timeScale = 0f;
     }
 
     void OnBtn_C_Input(ref POINTER_INFO ptr)
