@@ -1,5 +1,5 @@
 /*
- * Tests of the rules the jobs rest on, by part: controller detection and button events, GUI
+ * Tests of the rules the game rests on, by part: controller detection and button events, GUI
  * navigation, popup stacking, the user's unlock and ownership rules, medals, localization,
  * the loadout's slot branches, the buy popup's buttons and the paid purchase path.
  */
@@ -12,7 +12,7 @@ public class ControlManagerTests : GameTest
 {
     /// <summary>
     /// A pad whose keys each serve one button: a key shared by two buttons (the Android TV
-    /// gamepad's shoulder keys are LEFT/RIGHT and FIRE1/FIRE2) alternates between them while held.
+    /// gamepad's shoulder keys are LEFT/RIGHT and FIRE1/FIRE2) reports only the first of them.
     /// </summary>
     internal const string Pad = "pad Sony Computer Entertainment Wireless Controller";
 

@@ -1,5 +1,6 @@
 /*
- * Jobs 13 to 23 of GAPS.md section E, each run from CGame's start as the Player builds it.
+ * The end of the game, level loading, the controller and its hint overlay, hints and slogans, and
+ * what a mission's level does, each run from CGame's start as the Player builds it.
  */
 using System;
 using System.IO;
@@ -8,7 +9,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class GameJobTests : GameTest
+public class InGameTests : GameTest
 {
     /// <summary>Starts with the tutorial played and the gamepad hint seen, `level` the newest mission, and opens its loadout.</summary>
     void Loadout(int level, Action more = null)
@@ -29,7 +30,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job13_Congratulations_AfterTheLastMissionOnceWithEndMusicUntilOk()
+    public void Congratulations_AfterTheLastMissionOnceWithEndMusicUntilOk()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);
@@ -58,7 +59,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job14_LoadingPopup_ShownWhileTheLevelLoadsThenGone()
+    public void LoadingPopup_ShownWhileTheLevelLoadsThenGone()
     {
         Start(() => { TutorialPlayed(); User.firstStartHint = true; });
         Do("tap btn_start");
@@ -80,7 +81,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job15_Controller_ProfileByNameButtonsStickAndNavigation()
+    public void Controller_ProfileByNameButtonsStickAndNavigation()
     {
         Start(() => { TutorialPlayed(); User.firstStartHint = true; });
         // A held stick moves the focus once.
@@ -122,7 +123,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job16_GamepadHint_FirstStartUntilAPressThenNotAgain()
+    public void GamepadHint_FirstStartUntilAPressThenNotAgain()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);
@@ -149,7 +150,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job17_HintsAndSlogans_FailShowsAHintSlogansInOrder()
+    public void HintsAndSlogans_FailShowsAHintSlogansInOrder()
     {
         Start(() => { TutorialPlayed(); User.firstStartHint = true; PlayerPrefs.SetInt("hr_slogenindex", 8); });
         Assert.Equal("RESCUE IS OUR MISSION", Label("lbl_slogen"));
@@ -163,7 +164,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job18_MilitaryRadio_Channel10nMinus5OnlyWithEffectsOn()
+    public void MilitaryRadio_Channel10nMinus5OnlyWithEffectsOn()
     {
         Loadout(1);
         Do("tap btn_play", "radio 3", "radio 10", "radio 0");
@@ -183,7 +184,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job19_HeliStartup_ShowsOneEquippedModelPairAndRestoresIt()
+    public void HeliStartup_ShowsOneEquippedModelPairAndRestoresIt()
     {
         Loadout(10, () => { User.hasVideo_Huey = true; User.hasVideo_Minigun = true; });
         AssertModels(0, 0);
@@ -201,7 +202,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job20_AdvertManager_InterstitialAndRewardVideoResults()
+    public void AdvertManager_InterstitialAndRewardVideoResults()
     {
         Start(() => User.firstStartHint = true);
         bool? loaded = null, rewarded = null;
@@ -222,7 +223,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job21_AmbientZone_PlayerEntryBlendsToItsColourWithinASecond()
+    public void AmbientZone_PlayerEntryBlendsToItsColourWithinASecond()
     {
         Loadout(1);
         AmbientColorSwitch zone = Resources.FindObjectsOfTypeAll<AmbientColorSwitch>()[0];
@@ -232,7 +233,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job22_GizmoDrawer_BlueWireCubeAtTheZoneBounds()
+    public void GizmoDrawer_BlueWireCubeAtTheZoneBounds()
     {
         Loadout(1);
         Bounds zone = Resources.FindObjectsOfTypeAll<GizmoDrawer>()[0].collider.bounds;
@@ -240,7 +241,7 @@ public class GameJobTests : GameTest
     }
 
     [Fact]
-    public void Job23_TutorialPause_FreezesAndResumesByTheTutorialStep()
+    public void TutorialPause_FreezesAndResumesByTheTutorialStep()
     {
         Start(() => { TutorialPlayed(); User.firstStartHint = true; });
         Do("tap btn_tutorial");

@@ -1,13 +1,13 @@
 /*
- * Jobs 1 to 12 of the design (GAPS.md section E): the menus, the loadout and the popups of a
- * mission, each driven from CGame's start with the Player's commands.
+ * The menus, the loadout and the popups of a mission, each driven from CGame's start with the
+ * Player's commands.
  */
 using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class MenuJobTests : GameTest
+public class MenuTests : GameTest
 {
     /// <summary>Starts with the tutorial played and `progress`, then opens the loadout of `mission` (0: the newest).</summary>
     void Loadout(Action progress, int mission = 0, Billing.Store store = null, PlatformTypes platform = PlatformTypes.GooglePlay)
@@ -20,7 +20,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job01_Start_OpensTheMainMenuWithMusicAndTheNextSloganEachStart()
+    public void Start_OpensTheMainMenuWithMusicAndTheNextSloganEachStart()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);
@@ -41,7 +41,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job02_MainMenu_StartTutorialQuitMoreGamesAndControllerHelp()
+    public void MainMenu_StartTutorialQuitMoreGamesAndControllerHelp()
     {
         // A new process starts with escape armed; the static outlives the runs of this test process.
         Start();
@@ -70,7 +70,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job03_PlayGames_SignInShowsAchievementsAndCloudSaves()
+    public void PlayGames_SignInShowsAchievementsAndCloudSaves()
     {
         Start();
         Assert.Contains("lbl_playgames_login: Sign in", screen);
@@ -99,7 +99,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job04_MissionSelection_LockedRefusePlayOpensTheLoadoutBackAndBuy()
+    public void MissionSelection_LockedRefusePlayOpensTheLoadoutBackAndBuy()
     {
         Start(() => { TutorialPlayed(); User.ActLevel = 2; User.SetBestTime(1, 70f); });
         Do("tap btn_start");
@@ -125,7 +125,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job05_Loadout_SlotsEquipUnlockPopupPlayAndBack()
+    public void Loadout_SlotsEquipUnlockPopupPlayAndBack()
     {
         Loadout(() => { User.ActLevel = 4; User.IsJustLevelUp = true; User.hasVideo_Huey = true; });
         // Mission 3 done: Huey is announced, and equipped since a video already unlocked it.
@@ -152,7 +152,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job06_BuyPopup_BackUnpaidBuyAndUnlockByVideoOrFullscreenAd()
+    public void BuyPopup_BackUnpaidBuyAndUnlockByVideoOrFullscreenAd()
     {
         Loadout(() => User.ActLevel = 6);
         Do("tap btn_heli_2");
@@ -185,7 +185,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job07_PurchaseSuccess_EquipsTheBoughtPair()
+    public void PurchaseSuccess_EquipsTheBoughtPair()
     {
         Loadout(null, store: new PaidStore());
         Do("tap btn_heli_2_get_now", "tap btn_buy", "wait 1");
@@ -201,7 +201,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job08_Options_SettingsCreditsCloseAndKeptAfterARestart()
+    public void Options_SettingsCreditsCloseAndKeptAfterARestart()
     {
         string prefs = Path.GetTempFileName();
         File.Delete(prefs);
@@ -254,7 +254,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job09_ControlHint_CyclesTheDifficultyAndShowsOnce()
+    public void ControlHint_CyclesTheDifficultyAndShowsOnce()
     {
         Loadout(() => User.ActLevel = 2);
         Assert.Contains("[ControlHintGUI]", screen);
@@ -269,7 +269,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job10_Pause_ResumeRestartMenuSoundsAndGamepadHint()
+    public void Pause_ResumeRestartMenuSoundsAndGamepadHint()
     {
         Loadout(null);
         Do("tap btn_play");
@@ -303,7 +303,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job11_MissionCompleted_TimesMedalsDogTagsRatingAndButtons()
+    public void MissionCompleted_TimesMedalsDogTagsRatingAndButtons()
     {
         Loadout(() => User.ActLevel = 4);
         Do("tap btn_play", "wait 5", "complete");
@@ -335,7 +335,7 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
-    public void Job12_MissionFailed_CauseHintRestartMenuAndOneRevivePerLoadout()
+    public void MissionFailed_CauseHintRestartMenuAndOneRevivePerLoadout()
     {
         Loadout(null);
         Do("tap btn_play", "fail water");
