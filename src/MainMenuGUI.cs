@@ -111,11 +111,6 @@ public class MainMenuGUI : GUIMenu
 		{
 			if (PlatformChecker.PlatformType == PlatformTypes.Android)
 			{
-				var sgpad = "";
-				foreach (string s in Input.GetJoystickNames())
-				{
-					sgpad =  sgpad + "- '"+ s + "' \n";
-				}
 				EtceteraAndroid.showAlert("Gamepad Not Connected", "This game requires a Gamepad. Please connect your gamepad.", "Ok");
 			}
 		}
