@@ -19,8 +19,8 @@ public class HeliStartup : MonoBehaviour
     /// Last indices applied to the models; LateUpdate reapplies only when a public index differs
     /// from these.
     /// </summary>
-    private int lastHWnum;
-    private int lastHInum;
+    private int lastHeliWeapon;
+    private int lastHeliIndex;
 
     void Awake()
     {
@@ -61,13 +61,13 @@ public class HeliStartup : MonoBehaviour
                 heliModels[i].SetActive(false);
         }
 
-        lastHWnum = heliWeapon;
-        lastHInum = heliIndex;
+        lastHeliWeapon = heliWeapon;
+        lastHeliIndex = heliIndex;
     }
 
     void LateUpdate()
     {
-        if (heliWeapon != lastHWnum)
+        if (heliWeapon != lastHeliWeapon)
         {
             for (int i = 0; i < weaponModels.Length; i++)
             {
@@ -76,10 +76,10 @@ public class HeliStartup : MonoBehaviour
                 else
                     weaponModels[i].SetActive(false);
             }
-            lastHWnum = heliWeapon;
+            lastHeliWeapon = heliWeapon;
         }
 
-        if (heliIndex != lastHInum)
+        if (heliIndex != lastHeliIndex)
         {
             for (int i = 0; i < heliModels.Length; i++)
             {
@@ -88,7 +88,7 @@ public class HeliStartup : MonoBehaviour
                 else
                     heliModels[i].SetActive(false);
             }
-            lastHInum = heliIndex;
+            lastHeliIndex = heliIndex;
         }
     }
 
